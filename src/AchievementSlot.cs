@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class AchievementSlot : MissionSlot
+{
+	void Start() 
+	{
+	}
+}
