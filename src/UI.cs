@@ -324,14 +324,14 @@ public class UI : MonoBehaviour
 	}
 	
 
-	private void onHighlight(bool instant)
+	protected virtual void onHighlight(bool instant)
     {
 		// intercepted records whether a class reaction took the event instead of the default
 		// behaviour.
 		intercepted = ClassReactions.onReaction(UI_Class, ReactionTrigger.Highlight, gameObject, instant);
 	}
 	
-	private void onUnhighlight(bool instant)
+	protected virtual void onUnhighlight(bool instant)
     {
 		intercepted = ClassReactions.onReaction(UI_Class, ReactionTrigger.Unhighlight, gameObject, instant);
 	}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// The goat that follows a character; the duel does not use it.
+/// </summary>
+public class FollowingGoat : MonoBehaviour {
+}

@@ -1,0 +1,5 @@
+/// <summary>
+/// App-wide settings held by Master.
+/// </summary>
+public class Global {
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A named int carried by an object.
+/// </summary>
+public class ProxyInt : Proxy {
+	public int value;
+}
