@@ -44,8 +44,10 @@ static class Program
 	static Collider Find(string path)
 	{
 		string[] parts = path.Split('/', 2);
-		Transform t = GameObject.Find(parts[0]).transform;
-		return (parts.Length > 1 ? t.FindChild(parts[1]) : t).GetComponent<Collider>();
+		GameObject go = GameObject.Find(parts[0]);
+		Transform t = go == null ? null : parts.Length > 1 ? go.transform.FindChild(parts[1]) : go.transform;
+		if (t == null) throw new ArgumentException("no object " + path);
+		return t.GetComponent<Collider>();
 	}
 
 	/// <summary>Both sides hear of the contact, as the engine tells them, unless the pair ignores each other.</summary>

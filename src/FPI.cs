@@ -158,10 +158,10 @@ public class FPI{
         }
     }
     public void beginGameplayForReal(){
-        GameMaster.beginGameplay();
         // gotoMainScreenT sets doNotStart and only BeginGameFromMainScreen clears it, so a level
-        // loaded behind the splash does not start play.
+        // loaded behind the splash does not start play, nor let a joined pad pause it.
         if( !doNotStart ){
+            GameMaster.beginGameplay();
             PuppetMaster.WaitToDo( ()=>{
 
                 beginGameplayRoutine( );

@@ -97,8 +97,10 @@ public class GameHelper{
     }
 
     internal void spawnPlayer(int player){
-        // The prefab must sit under a Resources folder at this path, or Instantiate gets null.
-        GameObject toon = GameObject.Instantiate(Resources.Load( "MainChars/MainChar" ) )as GameObject;
+        // The prefab must sit under a Resources folder at this path, or Instantiate gets null. Player 1
+        // starts on the left and player 2 mirrored on the right.
+        GameObject toon = GameObject.Instantiate(Resources.Load( "MainChars/MainChar" ), new Vector3( player == 1 ? -300 : 300, -200, 0 ), Quaternion.identity )as GameObject;
+        toon.name = "Char" + player;
 
         MainChar mainChar = toon.GetComponent<MainChar>();
         mainChar.setPlayer(player);

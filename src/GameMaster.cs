@@ -91,6 +91,9 @@ public static class GameMaster {
 	
 	public static void startLevel(string sceneName)
 	{
+		// The session of the level loaded before (such as the one behind the splash) ends first, so
+		// its listeners do not answer the new session's signals.
+		endGameplay();
 		ready = false;
 		canPause = false;
 		currentLevel = sceneName;

@@ -49,6 +49,7 @@ public static class Master {
 		setPlatform();
 		
 		_caller = new Caller();
+		MissionMaster.init();
 	
 //******** LOAD ********
 		if(!UI.exists && !fromStub) {

@@ -11,6 +11,16 @@ public class StatsCentral : MonoBehaviour {
 	
 	public bool willReset;
 	
+	/// <summary>
+	/// The first StatsCentral starts the stats; the one that load rebuilds only takes over.
+	/// </summary>
+	void Awake() {
+		if(instance == null) {
+			init();
+			load();
+		}
+	}
+	
 	public  void init() {
 		instance = this;
 
@@ -25,7 +35,11 @@ public class StatsCentral : MonoBehaviour {
 	/// </summary>
 	public static void load() {
 		LevelSerializer.PlayerName = "default";
-		instance.updateStats();
+		if(PlayerPrefs.HasKey(LevelSerializer.PlayerName)) {
+			JSONLevelSerializer.LoadObjectTree(PlayerPrefs.GetString(LevelSerializer.PlayerName), instance.onComplete);
+		} else {
+			instance.updateStats();
+		}
 	}
 	
 	public static void save() {
