@@ -9,9 +9,9 @@ public class SchedulerTests
 	[Fact]
 	public void BootRunsStubScriptThroughItsWaitToMasterStart()
 	{
-		string output = Host.Run("wait 150\nshow\n");
-		Assert.Contains("load: UI", output);
-		Assert.Contains("state Interface", output);
+		string output = Host.Run("wait 140\nshow\nwait 10\n");
+		Assert.True(output.IndexOf("load: UI") > output.IndexOf("frame 140"), output);
+		Assert.Contains("music: menu", output);
 	}
 
 	[Fact]
