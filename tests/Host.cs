@@ -1,14 +1,16 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
 using System.Runtime.Loader;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Runs the example host on typed commands in a fresh load of the game, so each run starts the program anew,
-/// and returns what it printed. Runs in the same folder share the saved PlayerPrefs.
+/// Each run starts the program anew: the game, the example host and the test body are loaded fresh, so no
+/// state is left from another test. Runs in the same folder share the saved PlayerPrefs.
 /// </summary>
 static class Host
 {
@@ -18,9 +20,11 @@ static class Host
 		protected override Assembly Load(AssemblyName name)
 		{
 			string path = Path.Combine(AppContext.BaseDirectory, name.Name + ".dll");
-			return name.Name == "Game" || name.Name == "example" ? LoadFromAssemblyPath(path) : null;
+			return name.Name == "Game" || name.Name == "example" || name.Name == "tests" ? LoadFromAssemblyPath(path) : null;
 		}
 	}
+
+	public static StringWriter output;
 
 	public static string NewFolder()
 	{
@@ -29,19 +33,23 @@ static class Host
 		return dir;
 	}
 
-	public static string Run(string input, string scene = "boot", string folder = null)
+	static object Anew(Func<Assembly, object> run, string folder)
 	{
 		TextReader stdin = Console.In;
 		TextWriter stdout = Console.Out;
 		string cwd = Environment.CurrentDirectory;
-		StringWriter output = new StringWriter();
 		try
 		{
 			Environment.CurrentDirectory = folder ?? NewFolder();
-			Console.SetIn(new StringReader(input));
-			Console.SetOut(output);
-			Assembly host = new Fresh().LoadFromAssemblyName(new AssemblyName("example"));
-			host.GetType("Program").GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { new[] { scene } });
+			Console.SetOut(output = new StringWriter());
+			Assembly tests = new Fresh().LoadFromAssemblyName(new AssemblyName("tests"));
+			tests.GetType("Host").GetField("output").SetValue(null, output);
+			return run(tests);
+		}
+		catch (TargetInvocationException e)
+		{
+			ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+			return null;
 		}
 		finally
 		{
@@ -49,6 +57,66 @@ static class Host
 			Console.SetOut(stdout);
 			Environment.CurrentDirectory = cwd;
 		}
-		return output.ToString();
+	}
+
+	/// <summary>Runs the example host on the typed commands, from the scene named, and returns what it printed.</summary>
+	public static string Run(string input, string scene = "boot", string folder = null)
+	{
+		return (string)Anew(tests => {
+			Console.SetIn(new StringReader(input));
+			tests.GetType("Host").GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { scene });
+			return output.ToString();
+		}, folder);
+	}
+
+	static void Main(string scene)
+	{
+		Assembly host = Assembly.Load("example");
+		host.GetType("Program").GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { new[] { scene } });
+	}
+
+	/// <summary>
+	/// Called first by a test: outside a fresh load it runs the same test in a fresh one and answers true; inside,
+	/// it answers false and the test goes on.
+	/// </summary>
+	public static bool Outside(object test, [CallerMemberName] string method = null)
+	{
+		if (AssemblyLoadContext.GetLoadContext(typeof(Host).Assembly) != AssemblyLoadContext.Default) return false;
+		Anew(tests => {
+			Type type = tests.GetType(test.GetType().FullName);
+			return type.GetMethod(method).Invoke(Activator.CreateInstance(type), null);
+		}, null);
+		return true;
+	}
+
+	/// <summary>Builds the scene the way the host starts.</summary>
+	public static void Start(string scene = "boot") { UnityEngine.Engine.LoadScene(scene, false); }
+
+	/// <summary>Pad P presses button B for one frame.</summary>
+	public static void Tap(int pad, string button)
+	{
+		Do("press " + pad + " " + button, "wait 2", "release " + pad + " " + button, "wait 1");
+	}
+
+	/// <summary>Boots to the main screen, joins pads 1 and 2, and starts a match until controls begin.</summary>
+	public static void StartMatch()
+	{
+		Start();
+		Do("wait 160");
+		Tap(1, "O");
+		Tap(2, "O");
+		Do("wait 12");
+		Tap(1, "START");
+		Do("wait 12");
+		Tap(1, "O");
+		Do("wait 140");
+	}
+
+	/// <summary>Runs host commands, one a line.</summary>
+	public static void Do(params string[] lines)
+	{
+		MethodInfo run = Assembly.Load("example").GetType("Program").GetMethod("Run", BindingFlags.Static | BindingFlags.NonPublic);
+		foreach (string line in lines)
+			run.Invoke(null, new object[] { line.Split(' ', StringSplitOptions.RemoveEmptyEntries) });
 	}
 }

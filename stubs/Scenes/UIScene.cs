@@ -67,6 +67,7 @@ public static partial class SceneFiles
 		slide.positionBegin = new Vector3(0, -400, 0);
 		slide.time = 0.3f;
 		ControllerPage pauseMenu = Controls(pause.gameObject, 0, 0, InputType.Vertical, (InputType.Confirm, "activateSelected"), (InputType.Cancel, "resume"));
+		Make("pauseTitle", pause.transform, 0, 120, typeof(UI), typeof(tk2dTextMesh)).GetComponent<tk2dTextMesh>().text = "PAUSE";
 		string[] entries = { "resume", "restart", "quitGameplay" };
 		for (int i = 0; i < entries.Length; i++)
 		{
