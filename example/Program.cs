@@ -50,7 +50,7 @@ static class Program
 		return t.GetComponent<Collider>();
 	}
 
-	/// <summary>Both sides hear of the contact, as the engine tells them, unless the pair ignores each other.</summary>
+	/// <summary>Both sides hear of the contact, as the engine tells them, unless the pair ignores each other or one is off.</summary>
 	static void Contact(string a, string b, string message, Vector3? normal)
 	{
 		Collider ca = Find(a), cb = Find(b);
@@ -64,6 +64,10 @@ static class Program
 		object arg = other;
 		if (normal != null) arg = new Collision { collider = other, contacts = new[] { new ContactPoint { normal = normal.Value, point = to.transform.position } } };
 		to.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
+		// A collider without a body of its own is part of the nearest body above it, which hears it too.
+		Transform body = to.transform;
+		while (body.GetComponent<Rigidbody>() == null && body.parent != null) body = body.parent;
+		if (body != to.transform && body.GetComponent<Rigidbody>() != null) body.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
 	}
 
 	static void Show()

@@ -776,6 +776,7 @@ public class MainChar : PlatformingEntity {
     }
 
     public void stunFor(int time) {
+        stunned = true;
         timeStun = time;
         isInvincible = true;
         GetComponent<BlinkingFlashInvisible>().Blink(100,2);

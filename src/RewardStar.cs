@@ -43,7 +43,7 @@ public class RewardStar : MonoBehaviour {
 		// Reuses the rotSpeed id, spinning up to 12 before the flight that follows after 100 wait
 		// units.
 		pup.Tween( this, 3, new Holoville.HOTween.TweenParms().Prop( "vR", 12 ).Ease( Holoville.HOTween.EaseType.EaseOutQuad ), "rotSpeed" );
-		pup.WaitToDo( gotoTarget2, 100, "wait", new object[]{ new Vector3[]{ target } } );
+		pup.WaitToDo( gotoTarget2, 100, "wait", new object[]{ target } );
 	}
 
 	void gotoTarget2( object[] obj ){

@@ -41,14 +41,15 @@ public static partial class SceneFiles
 		MainChar mainChar = root.GetComponent<MainChar>();
 		mainChar.fonts = new[] { new tk2dFontData { name = "font1" }, new tk2dFontData { name = "font2" } };
 		mainChar.phys = new PhysicMaterial();
-		Container(root, "weakCollision", mainChar, false);
+		Solid(root, "Default");
 		Make("shadow", root.transform, 0, -40, typeof(tk2dSprite), typeof(Renderer));
 		GameObject ring = Make("focusRing", root.transform, typeof(ColorUnifier));
 		for (int i = 1; i <= 3; i++) Make("aiguille" + i, ring.transform, typeof(tk2dSprite));
 		Make("armLeft", root.transform, -10, 0, typeof(tk2dSprite), typeof(tk2dSpriteAnimator));
 		Make("armRight", root.transform, 10, 0, typeof(tk2dSprite), typeof(tk2dSpriteAnimator));
-		Make("legs", root.transform, 0, -20, typeof(tk2dSprite), typeof(Renderer), typeof(tk2dSpriteAnimator));
+		Solid(Make("legs", root.transform, 0, -20, typeof(tk2dSprite), typeof(Renderer), typeof(tk2dSpriteAnimator)), "Default");
 		GameObject head = Make("Head", root.transform, 0, 25, typeof(tk2dSprite), typeof(Renderer), typeof(tk2dSpriteAnimator), typeof(Rigidbody), typeof(HingeJoint));
+		Container(head, "weakCollision", mainChar, false);
 		GameObject hat = Make("hat", head.transform, 0, 15, typeof(tk2dSprite), typeof(Renderer), typeof(tk2dSpriteAnimator), typeof(Rigidbody), typeof(HingeJoint), typeof(FixedJoint));
 		Solid(hat, "Default");
 		Container(Make("attacker", hat.transform, 0, 5), "attackCollision", mainChar, true);
