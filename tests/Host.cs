@@ -89,6 +89,15 @@ static class Host
 		return true;
 	}
 
+	/// <summary>Runs another method of the test in a fresh start of the program, in the same folder.</summary>
+	public static void Restart(object test, string method)
+	{
+		Anew(tests => {
+			Type type = tests.GetType(test.GetType().FullName);
+			return type.GetMethod(method).Invoke(Activator.CreateInstance(type), null);
+		}, Environment.CurrentDirectory);
+	}
+
 	/// <summary>Builds the scene the way the host starts.</summary>
 	public static void Start(string scene = "boot") { UnityEngine.Engine.LoadScene(scene, false); }
 
