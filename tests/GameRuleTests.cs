@@ -3,7 +3,6 @@ using Xunit;
 
 public class GameRuleTests
 {
-	static MainChar Char(int n) { return GameObject.Find("Char" + n).GetComponent<MainChar>(); }
 
 	public class Counting : BasicSimpleEntity
 	{
@@ -38,7 +37,7 @@ public class GameRuleTests
 	{
 		if (Host.Outside(this)) return;
 		Host.StartMatch();
-		MainChar c = Char(1);
+		MainChar c = Host.Char(1);
 		Host.Do("touch Char1 platform/zone", "hit Char1 platform 0 1");
 		Assert.False(c.onGround);
 		Host.Do("exit Char1 platform/zone", "hit Char1 platform 0 1");
@@ -50,7 +49,7 @@ public class GameRuleTests
 	{
 		if (Host.Outside(this)) return;
 		Host.StartMatch();
-		MainChar c = Char(1);
+		MainChar c = Host.Char(1);
 		Host.Do("hit Char1 ground 0 1");
 		c.stunFor(20);
 		Host.Do("wait 6");
@@ -71,7 +70,8 @@ public class GameRuleTests
 	{
 		if (Host.Outside(this)) return;
 		Host.StartMatch();
-		Host.Do("press 2 U", "wait 5", "release 2 U", "wait 2", "touch Char2/Head/hat/attacker Char1/Head", "wait 3");
+		Host.Dash(2);
+		Host.Do("touch Char2/Head/hat/attacker Char1/Head", "wait 3");
 		Assert.Equal(new[] { 0, 1 }, GameHelper.points);
 		Assert.Equal(new tk2dSprite().GetSpriteIdByName("wins2"), UI.getItem("wins1_symb").GetComponent<tk2dSprite>().spriteId);
 	}
@@ -81,7 +81,7 @@ public class GameRuleTests
 	{
 		if (Host.Outside(this)) return;
 		Host.StartMatch();
-		MainChar c = Char(1);
+		MainChar c = Host.Char(1);
 		c.vX = 2;
 		Host.Do("axis 1 LX 1", "wait 1");
 		float along = c.vX;
@@ -97,16 +97,16 @@ public class GameRuleTests
 		if (Host.Outside(this)) return;
 		Host.StartMatch();
 		GameRanker ranker = GameRanker.instance;
-		ranker.receivePlayer(Char(1));
-		ranker.receivePlayer(Char(2));
+		ranker.receivePlayer(Host.Char(1));
+		ranker.receivePlayer(Host.Char(2));
 		ranker.start();
 		Assert.Equal(2, GameMaster.helper.numPlayers);
 		Assert.False(UI.getItem("ingameRanking3").activeSelf);
-		Assert.Equal(1, Char(1).currentRanking);
-		Char(2).points = 25;
+		Assert.Equal(1, Host.Char(1).currentRanking);
+		Host.Char(2).points = 25;
 		Host.Do("wait 1");
-		Assert.Equal(1, Char(2).currentRanking);
-		Assert.Equal(0.5f, ranker.getRankPercent(Char(1)));
+		Assert.Equal(1, Host.Char(2).currentRanking);
+		Assert.Equal(0.5f, ranker.getRankPercent(Host.Char(1)));
 		Assert.Equal(4 + 288.5f * 0.5f, UI.getItem("timeline").GetComponent<tk2dSlicedSprite>().dimensions.x, 2);
 		tk2dSprite rank = UI.getItem("ingameRanking2").transform.FindChild("ranking").GetComponent<tk2dSprite>();
 		Assert.Equal(rank.GetSpriteIdByName("ranking_1"), rank.spriteId);

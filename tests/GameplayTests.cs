@@ -5,22 +5,14 @@ using Xunit;
 
 public class GameplayTests
 {
-	static bool Shown(string page) { return UI.getItem(page).activeSelf; }
-	static int Count(string text) { return Host.output.ToString().Split('\n').Count(l => l == text); }
-	static MainChar Char(int n) { return GameObject.Find("Char" + n).GetComponent<MainChar>(); }
 	static object Field(object o, string name) { return typeof(MainChar).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o); }
 
-	/// <summary>Player 1 charges for the ticks given and releases: a dash.</summary>
-	static void Dash(int pad, int charge) { Host.Do("press " + pad + " U", "wait " + charge, "release " + pad + " U", "wait 2"); }
 
 	[Fact]
 	public void AMatchStartsWithOneCharacterPerPlayerAndControlsOnRealRealStart()
 	{
 		if (Host.Outside(this)) return;
-		Host.Start();
-		Host.Do("wait 160");
-		Host.Tap(1, "O");
-		Host.Tap(2, "O");
+		Host.JoinBoth();
 		Host.Do("wait 12");
 		Host.Tap(1, "START");
 		Host.Do("wait 12");
@@ -35,7 +27,7 @@ public class GameplayTests
 		Assert.True(chars[0].looksStraight);
 		Assert.False(chars[1].looksStraight);
 		Host.Do("wait 120");
-		Assert.True(Shown("fight") && Shown("hud") && Shown("hud2"));
+		Assert.True(Host.Shown("fight") && Host.Shown("hud") && Host.Shown("hud2"));
 	}
 
 	[Fact]
@@ -43,7 +35,7 @@ public class GameplayTests
 	{
 		if (Host.Outside(this)) return;
 		Host.StartMatch();
-		MainChar c = Char(1);
+		MainChar c = Host.Char(1);
 		Host.Do("hit Char1 ground 0 1");
 		Assert.True(c.onGround);
 		float x = c.transform.position.x;
@@ -52,9 +44,9 @@ public class GameplayTests
 		Host.Do("press 1 O", "wait 10");
 		Assert.False(c.onGround);
 		Assert.True(c.vY > 0);
-		Assert.Equal(1, Count("audio: Jump"));
+		Assert.Equal(1, Host.Count("audio: Jump"));
 		Host.Do("hit Char1 ground 0 1", "wait 2", "release 1 O");
-		Assert.Equal(2, Count("audio: Jump"));
+		Assert.Equal(2, Host.Count("audio: Jump"));
 		Host.Do("hit Char1 ground 0 1");
 		c.vX = 5;
 		Host.Do("hit Char1 ground -1 0");
@@ -70,7 +62,7 @@ public class GameplayTests
 	{
 		if (Host.Outside(this)) return;
 		Host.StartMatch();
-		MainChar c = Char(1);
+		MainChar c = Host.Char(1);
 		Host.Do("hit Char1 ground 0 1");
 		c.vX = 10;
 		Host.Do("press 1 U", "wait 20");

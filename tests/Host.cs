@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using UnityEngine;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
@@ -107,19 +109,32 @@ static class Host
 		Do("press " + pad + " " + button, "wait 2", "release " + pad + " " + button, "wait 1");
 	}
 
-	/// <summary>Boots to the main screen, joins pads 1 and 2, and starts a match until controls begin.</summary>
-	public static void StartMatch()
+	/// <summary>Boots to the main screen and joins pads 1 and 2.</summary>
+	public static void JoinBoth()
 	{
 		Start();
 		Do("wait 160");
 		Tap(1, "O");
 		Tap(2, "O");
+	}
+
+	/// <summary>Boots, joins pads 1 and 2, and starts a match until controls begin.</summary>
+	public static void StartMatch()
+	{
+		JoinBoth();
 		Do("wait 12");
 		Tap(1, "START");
 		Do("wait 12");
 		Tap(1, "O");
 		Do("wait 140");
 	}
+
+	/// <summary>Pad P charges briefly and releases: a dash.</summary>
+	public static void Dash(int pad) { Do("press " + pad + " U", "wait 5", "release " + pad + " U", "wait 2"); }
+
+	public static bool Shown(string page) { return UI.getItem(page).activeSelf; }
+	public static int Count(string line) { return output.ToString().Split('\n').Count(l => l == line); }
+	public static MainChar Char(int n) { return GameObject.Find("Char" + n).GetComponent<MainChar>(); }
 
 	/// <summary>Runs host commands, one a line.</summary>
 	public static void Do(params string[] lines)

@@ -4,26 +4,22 @@ using Xunit;
 
 public class MatchTests
 {
-	static bool Shown(string page) { return UI.getItem(page).activeSelf; }
-	static int Count(string text) { return Host.output.ToString().Split('\n').Count(l => l == text); }
-	static MainChar Char(int n) { return GameObject.Find("Char" + n).GetComponent<MainChar>(); }
-	static void Dash(int pad) { Host.Do("press " + pad + " U", "wait 5", "release " + pad + " U", "wait 2"); }
 
 	[Fact]
 	public void AHatOnTheOthersBodyScoresAndTheNextRoundKeepsTheScore()
 	{
 		if (Host.Outside(this)) return;
 		Host.StartMatch();
-		Dash(1);
+		Host.Dash(1);
 		Host.Do("touch Char1/Head/hat/attacker Char2/Head", "wait 2");
 		Assert.Equal(new[] { 1, 0 }, GameHelper.points);
-		Assert.Null(Char(2).transform.FindChild("Head/hat"));
+		Assert.Null(Host.Char(2).transform.FindChild("Head/hat"));
 		Host.Do("wait 32");
 		Assert.Equal(1, UI.getItem("pointsChar1").GetComponent<PucksCollection>().val);
-		Assert.True(Shown("sc_debrief"));
-		Assert.Equal(1, Count("load: level1") - 1);
+		Assert.True(Host.Shown("sc_debrief"));
+		Assert.Equal(1, Host.Count("load: level1") - 1);
 		Host.Do("wait 88");
-		Assert.Equal(3, Count("load: level1"));
+		Assert.Equal(3, Host.Count("load: level1"));
 		Assert.Equal(new[] { 1, 0 }, GameHelper.points);
 		Assert.Equal(2, Object.FindObjectsOfType<MainChar>().Length);
 	}
@@ -33,14 +29,14 @@ public class MatchTests
 	{
 		if (Host.Outside(this)) return;
 		Host.StartMatch();
-		Dash(1);
-		Dash(2);
+		Host.Dash(1);
+		Host.Dash(2);
 		Host.Do("touch Char1/Head/hat/attacker Char2/Head", "touch Char2/Head/hat/attacker Char1/Head", "wait 10");
 		Assert.Equal(new[] { 0, 0 }, GameHelper.points);
-		Assert.Equal(2, Count("audio: hit_clash"));
-		Assert.True(Char(1).isInvincible && Char(2).isInvincible);
+		Assert.Equal(2, Host.Count("audio: hit_clash"));
+		Assert.True(Host.Char(1).isInvincible && Host.Char(2).isInvincible);
 		Host.Do("wait 60");
-		Assert.False(Char(1).isInvincible);
+		Assert.False(Host.Char(1).isInvincible);
 	}
 
 	[Fact]
@@ -52,9 +48,9 @@ public class MatchTests
 		Assert.Equal(ActiveState.Play, PuppetMaster.gameState);
 		Host.Tap(2, "START");
 		Assert.Equal(ActiveState.Pause, PuppetMaster.gameState);
-		Assert.True(Shown("sc_pause"));
+		Assert.True(Host.Shown("sc_pause"));
 		Assert.Equal(2, UI.getItem("sc_pause").GetComponent<MultiPlayerInterface>().myPlayer);
-		MainChar c = Char(1);
+		MainChar c = Host.Char(1);
 		float vY = c.vY, vX = c.vX;
 		Host.Tap(1, "START");
 		Host.Do("axis 1 LX 1", "wait 10");
@@ -62,7 +58,7 @@ public class MatchTests
 		Assert.Equal(vX, c.vX);
 		Host.Tap(2, "START");
 		Assert.Equal(ActiveState.Play, PuppetMaster.gameState);
-		Assert.False(Shown("sc_pause"));
+		Assert.False(Host.Shown("sc_pause"));
 		Host.Do("wait 2");
 		Assert.True(c.vX > vX);
 	}
@@ -78,10 +74,10 @@ public class MatchTests
 		Assert.Equal("quitGameplay", UI.getItem("sc_pause").GetComponent<ControllerPage>().selectedButton.name);
 		Host.Tap(1, "O");
 		Host.Do("wait 40");
-		Assert.True(Shown("sc_splash"));
-		Assert.False(Shown("hud"));
+		Assert.True(Host.Shown("sc_splash"));
+		Assert.False(Host.Shown("hud"));
 		Assert.Equal(new[] { 0, 0 }, GameHelper.points);
-		Assert.Equal(1, Count("load: dummy"));
+		Assert.Equal(1, Host.Count("load: dummy"));
 	}
 
 	[Fact]
@@ -90,19 +86,19 @@ public class MatchTests
 		if (Host.Outside(this)) return;
 		Host.StartMatch();
 		GameHelper.points[1] = 4;
-		Dash(2);
+		Host.Dash(2);
 		Host.Do("touch Char2/Head/hat/attacker Char1/Head", "wait 95");
 		Assert.Equal(ActiveState.Interface, PuppetMaster.gameState);
-		Assert.True(Shown("sc_debrief2") && Shown("player2Win") && Shown("player1Lose"));
-		Assert.False(Shown("player1Win"));
+		Assert.True(Host.Shown("sc_debrief2") && Host.Shown("player2Win") && Host.Shown("player1Lose"));
+		Assert.False(Host.Shown("player1Win"));
 		Host.Do("wait 65");
 		Timeline debrief = UI.getItem("sc_debrief").GetComponent<Timeline>();
 		Assert.False(debrief.playing);
 		Assert.Equal(61, debrief.currentStep);
 		Host.Tap(1, "O");
 		Host.Do("wait 30");
-		Assert.True(Shown("sc_splash"));
-		Assert.False(Shown("sc_debrief2"));
+		Assert.True(Host.Shown("sc_splash"));
+		Assert.False(Host.Shown("sc_debrief2"));
 		Assert.Equal(new[] { 0, 0 }, GameHelper.points);
 	}
 

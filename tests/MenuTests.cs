@@ -4,8 +4,6 @@ using Xunit;
 
 public class MenuTests
 {
-	static bool Shown(string page) { return UI.getItem(page).activeSelf; }
-	static int Count(string text) { return Host.output.ToString().Split('\n').Count(l => l == text); }
 
 	[Fact]
 	public void BootShowsTheMainScreenWithTheLevelBehind()
@@ -13,10 +11,10 @@ public class MenuTests
 		if (Host.Outside(this)) return;
 		Host.Start();
 		Host.Do("wait 150");
-		Assert.True(Shown("sc_splash"));
-		Assert.False(Shown("sc_pause"));
-		Assert.Equal(1, Count("music: menu"));
-		Assert.Equal(1, Count("load: level1"));
+		Assert.True(Host.Shown("sc_splash"));
+		Assert.False(Host.Shown("sc_pause"));
+		Assert.Equal(1, Host.Count("music: menu"));
+		Assert.Equal(1, Host.Count("load: level1"));
 		Assert.NotNull(UI.getItem("sc_debrief").GetComponent<Timeline>().instructions[60]);
 	}
 
@@ -29,37 +27,34 @@ public class MenuTests
 		Host.Tap(1, "O");
 		Host.Tap(1, "O");
 		Assert.Equal(new[] { 1 }, FPI.players);
-		Assert.Equal(1, Count("audio: UI_Click_Proceed"));
-		Assert.False(Shown("pressStart"));
+		Assert.Equal(1, Host.Count("audio: UI_Click_Proceed"));
+		Assert.False(Host.Shown("pressStart"));
 		Host.Tap(2, "O");
 		Assert.Equal(new[] { 1, 2 }, FPI.players);
-		Assert.True(Shown("pressStart"));
+		Assert.True(Host.Shown("pressStart"));
 		Host.Tap(2, "A");
 		Assert.Equal(new[] { 1 }, FPI.players);
-		Assert.False(Shown("pressStart"));
+		Assert.False(Host.Shown("pressStart"));
 	}
 
 	[Fact]
 	public void StartShowsTheTutorialThenTheTransitionLoadsTheMatch()
 	{
 		if (Host.Outside(this)) return;
-		Host.Start();
-		Host.Do("wait 160");
-		Host.Tap(1, "O");
-		Host.Tap(2, "O");
+		Host.JoinBoth();
 		Host.Do("wait 12");
 		Host.Tap(1, "START");
-		Assert.True(Shown("sc_tuto"));
-		Assert.False(Shown("sc_splash"));
+		Assert.True(Host.Shown("sc_tuto"));
+		Assert.False(Host.Shown("sc_splash"));
 		Host.Do("wait 12");
 		Host.Tap(1, "O");
-		Assert.False(Shown("sc_tuto"));
+		Assert.False(Host.Shown("sc_tuto"));
 		Timeline transit = UI.getItem("Transition").GetComponent<Timeline>();
 		for (int i = 0; i < 100 && transit.currentStep < 20; i++) Engine.Frame();
-		Assert.True(Shown("Transition"));
-		Assert.Equal(1, Count("load: level1"));
+		Assert.True(Host.Shown("Transition"));
+		Assert.Equal(1, Host.Count("load: level1"));
 		Engine.Frame();
-		Assert.Equal(2, Count("load: level1"));
+		Assert.Equal(2, Host.Count("load: level1"));
 		Host.Do("wait 10");
 		Assert.Equal(new[] { "Char1", "Char2" }, Object.FindObjectsOfType<MainChar>().Select(c => c.name).OrderBy(n => n));
 	}
@@ -67,8 +62,6 @@ public class MenuTests
 
 public class MenuTests2
 {
-	static bool Shown(string page) { return UI.getItem(page).activeSelf; }
-	static int Count(string text) { return Host.output.ToString().Split('\n').Count(l => l == text); }
 	static void Stick(int pad, string axis, float value) { Host.Do("axis " + pad + " " + axis + " " + value, "wait 2", "axis " + pad + " " + axis + " 0", "wait 1"); }
 
 	[Fact]
@@ -77,7 +70,7 @@ public class MenuTests2
 		if (Host.Outside(this)) return;
 		Host.StartMatch();
 		Host.Tap(1, "START");
-		Assert.True(Shown("sc_pause"));
+		Assert.True(Host.Shown("sc_pause"));
 		ControllerPage menu = UI.getItem("sc_pause").GetComponent<ControllerPage>();
 		Assert.Equal("resume", menu.selectedButton.name);
 		Stick(1, "LY", -1);
@@ -90,18 +83,15 @@ public class MenuTests2
 		Assert.Equal(1f, UI.getItem("resume").transform.localScale.x, 2);
 		Host.Tap(1, "O");
 		Host.Do("wait 30");
-		Assert.Equal(3, Count("load: level1"));
-		Assert.False(Shown("sc_pause"));
+		Assert.Equal(3, Host.Count("load: level1"));
+		Assert.False(Host.Shown("sc_pause"));
 	}
 
 	[Fact]
 	public void ReactionsRunOnTheirTriggersAndTheOwnLookRunsWhenNoneIntercepts()
 	{
 		if (Host.Outside(this)) return;
-		Host.Start();
-		Host.Do("wait 160");
-		Host.Tap(1, "O");
-		Host.Tap(2, "O");
+		Host.JoinBoth();
 		Assert.True(UI.getItem("pressStart").GetComponent<UI>().intercepted);
 		Assert.True(UI.getItem("pressStart").GetComponent<Timeline>().playing);
 		Host.Do("wait 12");
@@ -109,7 +99,7 @@ public class MenuTests2
 		Assert.False(UI.getItem("sc_tuto").GetComponent<UI>().intercepted);
 		Host.Do("wait 12");
 		Host.Tap(1, "O");
-		for (int i = 0; i < 100 && !Shown("fight"); i++) Engine.Frame();
+		for (int i = 0; i < 100 && !Host.Shown("fight"); i++) Engine.Frame();
 		Assert.Equal(330f, UI.getItem("fight").transform.localRotation.eulerAngles.z, 0);
 		Host.Do("wait 140");
 		Assert.Equal(0f, UI.getItem("fight").transform.localRotation.eulerAngles.z, 1);
@@ -124,7 +114,7 @@ public class MenuTests2
 		tk2dTextMesh label = armory.GetComponentInChildren<tk2dTextMesh>();
 		Assert.Equal("bold", label.font.name);
 		Assert.Equal(1.157f, armory.transform.localScale.x, 3);
-		Assert.True(Shown("armory"));
+		Assert.True(Host.Shown("armory"));
 		Host.Do("wait 10");
 		Stick(1, "LX", 1);
 		Host.Do("wait 20");
@@ -140,9 +130,9 @@ public class MenuTests2
 		Host.Start();
 		Host.Do("wait 150");
 		UI.showGroup("hud");
-		Assert.True(Shown("hud") && Shown("hud2"));
+		Assert.True(Host.Shown("hud") && Host.Shown("hud2"));
 		UI.hideGroup("hud");
-		Assert.False(Shown("hud") || Shown("hud2"));
+		Assert.False(Host.Shown("hud") || Host.Shown("hud2"));
 		UI.setText("pauseTitle", "PAUSED");
 		Assert.Equal("PAUSED", UI.getText("pauseTitle"));
 
@@ -150,12 +140,12 @@ public class MenuTests2
 		UI resume = UI.getItem("resume").GetComponent<UI>();
 		Assert.Same(UI.getPage("sc_pause"), UI.getParent(resume.gameObject));
 		UI.darkenBehind(UI.getItem("sc_pause"), false);
-		Assert.True(Shown("DarkBG"));
+		Assert.True(Host.Shown("DarkBG"));
 		Assert.Equal(15f, UI.getItem("DarkBG").transform.position.z);
 		UI.undarken(false);
-		Assert.False(Shown("DarkBG"));
+		Assert.False(Host.Shown("DarkBG"));
 		FPI.instance.hideParent(resume);
-		Assert.False(Shown("sc_pause"));
+		Assert.False(Host.Shown("sc_pause"));
 
 		Button restart = UI.getItem("restart").GetComponent<Button>(), tab = UI.getItem("armoryTab").GetComponent<Button>();
 		UI.disableButtonButtonClass("menuButton");
