@@ -9,7 +9,13 @@ static class Program
 {
 	static void Main(string[] args)
 	{
-		Engine.LoadScene(args.Length > 0 ? args[0] : "boot", false);
+		string scene = args.Length > 0 ? args[0] : "boot";
+		if (!Engine.scenes.Contains(scene))
+		{
+			Console.WriteLine("scenes: " + string.Join(", ", Engine.scenes));
+			return;
+		}
+		Engine.LoadScene(scene, false);
 		string line;
 		while (!Engine.quit && (line = Console.ReadLine()) != null)
 		{
@@ -62,7 +68,7 @@ static class Program
 	static void Deliver(Collider to, Collider other, string message, Vector3? normal)
 	{
 		object arg = other;
-		if (normal != null) arg = new Collision { collider = other, contacts = new[] { new ContactPoint { normal = normal.Value, point = to.transform.position } } };
+		if (normal != null) arg = new Collision { collider = other, contacts = new[] { new ContactPoint { normal = normal.Value } } };
 		to.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
 		// A collider without a body of its own is part of the nearest body above it, which hears it too.
 		Transform body = to.transform;

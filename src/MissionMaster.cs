@@ -43,7 +43,6 @@ public static class MissionMaster {
 				mission.advancement += n;
 				if(mission.advancement >= mission.goal) {
 					mission.missionStatus = MissionStatus.completed;
-					caller.Call("completed", mission.id);
 				}
 			}
 		}

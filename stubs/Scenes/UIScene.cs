@@ -39,6 +39,7 @@ public static partial class SceneFiles
 
 	static void UIScene()
 	{
+		Make("UICam", null, typeof(Camera), typeof(tk2dCamera), typeof(UI));
 		Transition transition = (Transition)MakePage("Transition", null, typeof(Transition));
 		Timeline transit = Blank(transition.gameObject, 40);
 		transit.instructions[20] = new Instruction("event", "transit");

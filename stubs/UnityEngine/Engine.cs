@@ -331,7 +331,6 @@ namespace UnityEngine
 		public static string GetString(string key) { string v; return all.TryGetValue(key, out v) ? v : ""; }
 		public static bool HasKey(string key) { return all.ContainsKey(key); }
 		public static void Save() { File.WriteAllText(file, JsonSerializer.Serialize(all)); }
-		public static void Reload() { values = null; }
 	}
 
 	/// <summary>One world unit per pixel around the camera's position.</summary>

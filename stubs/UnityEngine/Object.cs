@@ -37,7 +37,6 @@ namespace UnityEngine
 			return Engine.Live().SelectMany(go => go.components).OfType<T>().ToArray();
 		}
 
-		public override string ToString() { return name; }
 	}
 
 	public sealed class GameObject : Object
@@ -56,8 +55,6 @@ namespace UnityEngine
 			Attach(transform);
 			if (!asset) Engine.roots.Add(this);
 		}
-
-		public GameObject() : this("New Game Object") { }
 
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
@@ -117,9 +114,10 @@ namespace UnityEngine
 				Debug.Log("SendMessage " + method + " has no receiver!");
 		}
 
+		/// <summary>SendMessage to this object and its children, those active only.</summary>
 		public void BroadcastMessage(string method, object arg, SendMessageOptions options)
 		{
-			foreach (GameObject go in Tree(true).ToArray())
+			foreach (GameObject go in Tree(true).Where(g => g.activeInHierarchy).ToArray())
 				go.SendMessage(method, arg, SendMessageOptions.DontRequireReceiver);
 		}
 

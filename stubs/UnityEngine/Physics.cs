@@ -36,10 +36,7 @@ namespace UnityEngine
 		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 	}
 
-	public struct JointMotor
-	{
-		public float targetVelocity, force;
-	}
+	public struct JointMotor { }
 
 	public class HingeJoint : Component
 	{
@@ -51,14 +48,13 @@ namespace UnityEngine
 
 	public struct ContactPoint
 	{
-		public Vector3 point, normal;
+		public Vector3 normal;
 	}
 
 	public class Collision
 	{
 		public Collider collider;
 		public ContactPoint[] contacts;
-		public GameObject gameObject { get { return collider.gameObject; } }
 	}
 
 	public static class Physics

@@ -18,7 +18,6 @@ public class tk2dSprite : MonoBehaviour
 	}
 
 	public void SetSprite(string name) { spriteId = GetSpriteIdByName(name); }
-	public string spriteName { get { return spriteId < spriteNames.Count ? spriteNames[spriteId] : ""; } }
 }
 
 public class tk2dSlicedSprite : tk2dSprite
