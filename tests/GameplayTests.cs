@@ -82,9 +82,14 @@ public class GameplayTests
 		Host.Do("hit Char1/legs ground 0 1");
 		Assert.False(c.dashing);
 		Assert.False((bool)Field(c, "canDash"));
-		Host.Do("wait 3");
+		Transform cam = GameObject.Find("GameplayCam").transform;
+		Host.Do("wait 1");
+		Assert.NotEqual(0f, cam.localPosition.y);
+		Host.Do("wait 2");
 		Assert.False((bool)Field(c, "canDash"));
 		Host.Do("wait 1");
 		Assert.True((bool)Field(c, "canDash"));
+		Host.Do("wait 2");
+		Assert.Equal(0f, cam.localPosition.y);
 	}
 }

@@ -14,9 +14,11 @@ public class MatchTests
 		Host.Do("touch Char1/Head/hat/attacker Char2/Head", "wait 2");
 		Assert.Equal(new[] { 1, 0 }, GameHelper.points);
 		Assert.Null(Host.Char(2).transform.FindChild("Head/hat"));
+		Assert.True(GameObject.Find("smack(Clone)").activeSelf);
 		Host.Do("wait 32");
 		Assert.Equal(1, UI.getItem("pointsChar1").GetComponent<PucksCollection>().val);
 		Assert.True(Host.Shown("sc_debrief"));
+		Assert.Null(GameObject.Find("smack(Clone)"));
 		Assert.Equal(1, Host.Count("load: level1") - 1);
 		Host.Do("wait 88");
 		Assert.Equal(3, Host.Count("load: level1"));
@@ -35,7 +37,12 @@ public class MatchTests
 		Assert.Equal(new[] { 0, 0 }, GameHelper.points);
 		Assert.Equal(2, Host.Count("audio: hit_clash"));
 		Assert.True(Host.Char(1).isInvincible && Host.Char(2).isInvincible);
-		Host.Do("wait 60");
+		Renderer legs = Host.Char(1).transform.FindChild("legs").GetComponent<Renderer>();
+		bool hidden = false;
+		for (int i = 0; i < 10; i++) { Engine.Frame(); hidden |= !legs.enabled; }
+		Assert.True(hidden);
+		Host.Do("wait 50");
+		Assert.True(legs.enabled);
 		Assert.False(Host.Char(1).isInvincible);
 	}
 
