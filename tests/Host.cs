@@ -39,10 +39,10 @@ static class Host
 	{
 		TextReader stdin = Console.In;
 		TextWriter stdout = Console.Out;
-		string cwd = Environment.CurrentDirectory;
+		string cwd = Environment.CurrentDirectory, dir = folder ?? NewFolder();
 		try
 		{
-			Environment.CurrentDirectory = folder ?? NewFolder();
+			Environment.CurrentDirectory = dir;
 			Console.SetOut(output = new StringWriter());
 			Assembly tests = new Fresh().LoadFromAssemblyName(new AssemblyName("tests"));
 			tests.GetType("Host").GetField("output").SetValue(null, output);
@@ -58,6 +58,7 @@ static class Host
 			Console.SetIn(stdin);
 			Console.SetOut(stdout);
 			Environment.CurrentDirectory = cwd;
+			if (folder == null) Directory.Delete(dir, true);
 		}
 	}
 
