@@ -18,7 +18,7 @@ public static class PuppetMaster {
 	static Dictionary<ActiveState, Puppet> puppets;
 	
 	public static Puppet getStaticPuppet(ActiveState state) {
-		if(puppets == null || !puppets[state]) {
+		if(puppets == null) {
 			puppets = new Dictionary<ActiveState, Puppet>();
 			GameObject holder = new GameObject("PuppetMaster");
 			holder.SetActive(false);
