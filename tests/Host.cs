@@ -110,6 +110,9 @@ static class Host
 		Do("press " + pad + " " + button, "wait 2", "release " + pad + " " + button, "wait 1");
 	}
 
+	/// <summary>Pad P pushes stick axis A to V for one frame.</summary>
+	public static void Stick(int pad, string axis, float value) { Do("axis " + pad + " " + axis + " " + value, "wait 2", "axis " + pad + " " + axis + " 0", "wait 1"); }
+
 	/// <summary>Boots to the main screen and joins pads 1 and 2.</summary>
 	public static void JoinBoth()
 	{

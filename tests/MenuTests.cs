@@ -19,13 +19,14 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void PadsJoinOnceAndLeaveAndStartIsOfferedFromTwo()
+	public void PadsOneAndTwoJoinOnceAndLeaveAndStartIsOfferedFromTwo()
 	{
 		if (Host.Outside(this)) return;
 		Host.Start();
 		Host.Do("wait 160");
 		Host.Tap(1, "O");
 		Host.Tap(1, "O");
+		Host.Tap(3, "O");
 		Assert.Equal(new[] { 1 }, FPI.players);
 		Assert.Equal(1, Host.Count("audio: UI_Click_Proceed"));
 		Assert.False(Host.Shown("pressStart"));
@@ -62,8 +63,6 @@ public class MenuTests
 
 public class MenuTests2
 {
-	static void Stick(int pad, string axis, float value) { Host.Do("axis " + pad + " " + axis + " " + value, "wait 2", "axis " + pad + " " + axis + " 0", "wait 1"); }
-
 	[Fact]
 	public void ThePauseMenuMovesBetweenButtonsAndRunsTheSelectedOne()
 	{
@@ -73,10 +72,10 @@ public class MenuTests2
 		Assert.True(Host.Shown("sc_pause"));
 		ControllerPage menu = UI.getItem("sc_pause").GetComponent<ControllerPage>();
 		Assert.Equal("resume", menu.selectedButton.name);
-		Stick(1, "LY", -1);
+		Host.Stick(1, "LY", -1);
 		Assert.Equal("resume", menu.selectedButton.name);
 		Host.Do("wait 10");
-		Stick(1, "LY", -1);
+		Host.Stick(1, "LY", -1);
 		Assert.Equal("restart", menu.selectedButton.name);
 		Host.Do("wait 20");
 		Assert.Equal(1.2f, UI.getItem("restart").transform.localScale.x, 2);
@@ -116,7 +115,7 @@ public class MenuTests2
 		Assert.Equal(1.157f, armory.transform.localScale.x, 3);
 		Assert.True(Host.Shown("armory"));
 		Host.Do("wait 10");
-		Stick(1, "LX", 1);
+		Host.Stick(1, "LX", 1);
 		Host.Do("wait 20");
 		Assert.Equal("regular", label.font.name);
 		Assert.Equal(1f, armory.transform.localScale.x, 2);

@@ -72,12 +72,12 @@ public class ProgressTests
 	}
 
 	[Fact]
-	public void AShopItemShowsItsLevelBuysWithEnoughGoldsAndStopsAtTheTop()
+	public void ThePadReachesAShopItemThatShowsItsLevelBuysWithEnoughGoldsAndStopsAtTheTop()
 	{
 		if (Host.Outside(this)) return;
 		Host.Start();
 		Host.Do("wait 150");
-		Master.stats.golds = 300;
+		Master.stats.golds = 500;
 		UI.getPage("shop").show(false, false);
 		Assert.True(UI.getItem("armory").activeSelf);
 		ShopItem dash = Item("dash");
@@ -86,8 +86,13 @@ public class ProgressTests
 		Assert.Equal("100", Text(dash, "price"));
 		Assert.Equal(1f, dash.transform.FindChild("canBuy").GetComponent<tk2dSprite>().color.a);
 
-		dash.GetComponent<ShopItem_button>().select();
-		Assert.Equal(200, Master.stats.golds);
+		Host.Do("wait 10");
+		Host.Stick(1, "LX", 1);
+		Host.Stick(1, "LY", -1);
+		Host.Stick(1, "LX", -1);
+		Assert.Same(dash.GetComponent<ShopItem_button>(), UI.getItem("shop").GetComponent<ControllerPage>().selectedButton);
+		Host.Tap(1, "O");
+		Assert.Equal(400, Master.stats.golds);
 		Assert.Equal(1, Master.stats.upgradeStats.dash);
 		Assert.Equal("250", Text(dash, "price"));
 		Assert.Equal("Dash level 2", Text(dash, "shop_item_symb/description"));
@@ -96,18 +101,19 @@ public class ProgressTests
 		Assert.Equal(pic.GetSpriteIdByName("shop_dash_001"), pic.spriteId);
 		Assert.Contains("\"dash\":1", PlayerPrefs.GetString("default"));
 
-		dash.buy();
-		Assert.Equal(200, Master.stats.golds);
+		Host.Tap(1, "O");
+		Assert.Equal(150, Master.stats.golds);
+		Assert.Equal("1,200", Text(dash, "price"));
+		Host.Tap(1, "O");
+		Assert.Equal(150, Master.stats.golds);
 		Assert.Equal(0f, dash.transform.FindChild("canBuy").GetComponent<tk2dSprite>().color.a);
 
 		Master.stats.golds = 2000;
 		dash.buy();
-		Assert.Equal("1,200", Text(dash, "price"));
-		dash.buy();
 		Assert.Equal("MAX", Text(dash, "price"));
 		Assert.Equal(3, Master.stats.upgradeStats.dash);
 		dash.buy();
-		Assert.Equal(550, Master.stats.golds);
+		Assert.Equal(800, Master.stats.golds);
 		Assert.Equal(0, Achievement().advancement);
 
 		Item("jump").buy();

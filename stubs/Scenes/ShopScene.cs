@@ -11,7 +11,7 @@ public static partial class SceneFiles
 		stats.GetComponent<PrefabIdentifier>().Components = new List<string> { "StatsCentral", "GameStats", "SessionStats" };
 
 		Page shop = MakePage("shop", null, typeof(Shop));
-		ControllerPage tabs = Controls(shop.gameObject, 7, 0, InputType.Horizontal, (InputType.Confirm, "activateSelected"));
+		ControllerPage tabs = Controls(shop.gameObject, 7, 0, InputType.None, (InputType.Confirm, "activateSelected"));
 		tk2dFontData bold = new tk2dFontData { name = "bold" };
 		foreach (string section in new[] { "armory", "quests" })
 		{

@@ -1,4 +1,4 @@
-// Stand-in for the "UI" scene file: every page and item the game's scripts name, the join slots, the
+// Stand-in for the "UI" scene file: every page and item the game's scripts name, the join slots of the duel's two players, the
 // controller pages' command lists, the pause menu, the class reactions, the shop and the stats object.
 using System;
 using System.Collections.Generic;
@@ -46,7 +46,7 @@ public static partial class SceneFiles
 		MakePage("DarkBG");
 
 		Page splash = MakePage("sc_splash");
-		for (int pad = 1; pad <= 4; pad++)
+		for (int pad = 1; pad <= 2; pad++)
 		{
 			GameObject slot = Make("join" + pad, splash.transform, -300 + 200 * pad, 0, typeof(UI));
 			Controls(slot, pad, pad, InputType.None, (InputType.Confirm, "addPlayer"), (InputType.Cancel, "removePlayer"));
