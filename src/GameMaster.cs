@@ -124,8 +124,9 @@ public static class GameMaster {
 			} else {
 				// While paused, START is only checked for the player who paused, while SYSTEM is
 				// checked with 0 as for any player.
-				if(MultiPlayerInterface.GetButtonDown("START", whichPlayerPressed, out whichPlayerPressed) ||MultiPlayerInterface.GetButtonDown("SYSTEM", 0, out whichPlayerPressed)) {
-					if(FPI.players.Contains(whichPlayerPressed)) {
+				int pressed;
+				if(MultiPlayerInterface.GetButtonDown("START", whichPlayerPressed, out pressed) ||MultiPlayerInterface.GetButtonDown("SYSTEM", 0, out pressed)) {
+					if(FPI.players.Contains(pressed)) {
 							TogglePause();
 					}
 				}

@@ -49,6 +49,7 @@ public class StatsCentral : MonoBehaviour {
 			st.sessionStats = null;
 			
 			string jsonTree = JSONLevelSerializer.SaveObjectTree(instance.gameObject);
+			st.sessionStats = instance.GetComponent<SessionStats>();
 			PlayerPrefs.SetString(LevelSerializer.PlayerName,jsonTree);
 			// The disk write is delayed two ticks under the name "saveGame".
 			PuppetMaster.WaitToDo(PlayerPrefs.Save, 2, "saveGame", ActiveState.Generic);

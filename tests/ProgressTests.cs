@@ -34,6 +34,7 @@ public class ProgressTests
 		Master.stats.upgradeStats.jump = 1;
 		StatsCentral.save();
 		Assert.Contains("777", PlayerPrefs.GetString("default"));
+		Assert.Same(StatsCentral.instance.GetComponent<SessionStats>(), Master.stats.sessionStats);
 		Host.Do("wait 2");
 		Assert.False(File.Exists("PlayerPrefs.json"));
 		Host.Do("wait 1");
