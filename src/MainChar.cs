@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using Holoville.HOTween;
-using Holoville.HOTween.Core;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
@@ -156,9 +155,9 @@ public class MainChar : PlatformingEntity {
         // The spawn position is remembered, then the character is parked at y = 600, out of the
         // arena. onAppearMainChars puts it back at this position.
         initialPos = transform.position;
-        Vector3 aa = initialPos;
-        aa.y = 600;
-        transform.position = aa;
+        Vector3 parked = initialPos;
+        parked.y = 600;
+        transform.position = parked;
     }
 
     private void onAppearMainChars() {
@@ -188,9 +187,9 @@ public class MainChar : PlatformingEntity {
 
     private void onDoNotStart() {
         shadow.renderer.enabled = false;
-        Vector3 aa = transform.position;
-        aa.y = 600;
-        transform.position = aa;
+        Vector3 parked = transform.position;
+        parked.y = 600;
+        transform.position = parked;
     }
 
     private void onFinishGame() {
@@ -411,19 +410,19 @@ public class MainChar : PlatformingEntity {
         currentAnim = "dash";
         focusLevel = 0;
         focusRing.gameObject.SetActive(true);
-        Vector3 sizerS = headSpr.transform.position;
-        sizerS.z -= 10;;
-        focusRing.transform.position = sizerS;
+        Vector3 ringPosition = headSpr.transform.position;
+        ringPosition.z -= 10;
+        focusRing.transform.position = ringPosition;
         focusRing.transform.localScale = new Vector3(1.6f,1.6f,1);
         // The charge lasts 0.7. On completion, flashChar signals a full charge.
         pup.Tween(focusRing.transform,0.7f,new TweenParms().Prop("localScale",new Vector3(0.3f,0.3f,1)).Ease(EaseType.EaseInQuad).OnComplete(flashChar).OnUpdate(stayRotate),"focus2");
-        ColorUnifier messer = focusRing.GetComponent<ColorUnifier>();
-        messer.color = new Color(0,0,0,0);
-        pup.Tween(messer,0.7f,new TweenParms().Prop("color",new Color(0,0,0,0.7f)).Ease(EaseType.EaseInCubic),"focus3");
+        ColorUnifier ringColor = focusRing.GetComponent<ColorUnifier>();
+        ringColor.color = new Color(0,0,0,0);
+        pup.Tween(ringColor,0.7f,new TweenParms().Prop("color",new Color(0,0,0,0.7f)).Ease(EaseType.EaseInCubic),"focus3");
         pup.Tween(this,0.7f,new TweenParms().Prop("focusLevel",1),"focus");
         Rigidbody[] rigs = GetComponentsInChildren<Rigidbody>();
-        HingeJoint[] jints = GetComponentsInChildren<HingeJoint>();
-        foreach(HingeJoint a in jints) {
+        HingeJoint[] joints = GetComponentsInChildren<HingeJoint>();
+        foreach(HingeJoint a in joints) {
             a.useSpring = false;
         }
         // The drag of each body is saved before being forced to 10 for the charge.
@@ -440,9 +439,9 @@ public class MainChar : PlatformingEntity {
     }
 
     private void stayRotate() {
-        Vector3 sizerS = headSpr.transform.position;
-        sizerS.z -= 10;;
-        focusRing.position = sizerS;
+        Vector3 ringPosition = headSpr.transform.position;
+        ringPosition.z -= 10;
+        focusRing.position = ringPosition;
         aiguille1.Rotate(new Vector3(0,0,4));
         aiguille2.Rotate(new Vector3(0,0,8));
         aiguille3.Rotate(new Vector3(0,0,16));
@@ -454,10 +453,10 @@ public class MainChar : PlatformingEntity {
         ColorUnifier c = GetComponent<ColorUnifier>();
         c.color = new Color(0.5f,0.5f,0.5f,1);
         pup.Tween(c,0.2f,new TweenParms().Prop("color",new Color(0,0,0,1)).Ease(EaseType.EaseOutCirc),"focus4");
-        pup.WaitToDo(flashCar2,5);
+        pup.WaitToDo(flashChar2,5);
     }
 
-    private void flashCar2() {
+    private void flashChar2() {
         ColorUnifier c = GetComponent<ColorUnifier>();
         c.color = new Color(0.5f,0.5f,0.5f,1);
         pup.Tween(c,0.2f,new TweenParms().Prop("color",new Color(0,0,0,1)).Ease(EaseType.EaseOutCirc),"focus4");
@@ -529,9 +528,9 @@ public class MainChar : PlatformingEntity {
     private void dashBeginEffective() {
         // The character is lifted 2 when starting on the ground, then teleported one tick of dash
         // displacement along the aim.
-        Vector3 sizerS = transform.position;
+        Vector3 dashStart = transform.position;
         if(onGround)
-            sizerS.y += 2;
+            dashStart.y += 2;
         if(hatBody) {
             getCollider("attackCollision").enabled = true;
         }
@@ -539,11 +538,11 @@ public class MainChar : PlatformingEntity {
         AudioController.Play("Dashing");  
         physicsAffected = true;
         Rigidbody[] rigs = GetComponentsInChildren<Rigidbody>();
-        HingeJoint[] jints = GetComponentsInChildren<HingeJoint>();
-        ((ABSTweenComponent)pup.GetTween("focus2")).Kill();
-        ((ABSTweenComponent)pup.GetTween("focus3")).Kill();
+        HingeJoint[] joints = GetComponentsInChildren<HingeJoint>();
+        pup.GetTween("focus2").Kill();
+        pup.GetTween("focus3").Kill();
         focusRing.gameObject.SetActive(false);
-        foreach(HingeJoint a in jints) {
+        foreach(HingeJoint a in joints) {
             a.useSpring = true;
         }
         foreach(Rigidbody a in rigs) {
@@ -555,16 +554,16 @@ public class MainChar : PlatformingEntity {
         dashing2 = false;
         Vector2 speeds = dashAxis = getDashAxis();
 
-        ((ABSTweenComponent)pup.GetTween("focus")).Kill();
+        pup.GetTween("focus").Kill();
 
         // Releasing at once gives 10, and a full charge gives 60.
         dashSpeed = 10 + dashSpeedDep * focusLevel;
 
         dashVX = speeds.x * dashSpeed;
         dashVY = speeds.y * dashSpeed;
-        sizerS.x += dashVX;
-        sizerS.y += dashVY;
-        transform.position = sizerS;
+        dashStart.x += dashVX;
+        dashStart.y += dashVY;
+        transform.position = dashStart;
         pup.SetUpdate(dashUpdate,"mainUpdate");
         if(hatBody) {
             hatBody.mass = 2000;
@@ -580,7 +579,7 @@ public class MainChar : PlatformingEntity {
     }
 
     private Vector2 getDashAxis() {
-        Vector2 speeds = (Vector2)hat.up;
+        Vector2 speeds = hat.up;
         speeds.Normalize();
         return speeds;
     }
@@ -667,29 +666,29 @@ public class MainChar : PlatformingEntity {
             Destroy(hat.FindChild("attacker").gameObject);
             Destroy(hat.FindChild("dashDetector").gameObject);
 
-            FixedJoint[] cool = hat.GetComponents<FixedJoint>();
-            for(int i = 0;i < cool.Length;i++) {
-                Destroy(cool[i]);
+            FixedJoint[] fixedJoints = hat.GetComponents<FixedJoint>();
+            for(int i = 0;i < fixedJoints.Length;i++) {
+                Destroy(fixedJoints[i]);
             }
             Destroy(hat.rigidbody);
             pup.WaitToDo(() => {
                 hat.gameObject.AddComponent<Rigidbody>();
-                Rigidbody cManker = hat.rigidbody;
-                cManker.angularVelocity = angularSpeed;
-                cManker.velocity = speeds;
-                cManker.useGravity = true;
-                cManker.constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY;
+                Rigidbody looseHat = hat.rigidbody;
+                looseHat.angularVelocity = angularSpeed;
+                looseHat.velocity = speeds;
+                looseHat.useGravity = true;
+                looseHat.constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY;
                 hat.collider.material = phys;
             },1);
             // The knocked-out player gives the point to the other one. Player 2 losing credits
             // index 0, and any other player credits index 1.
-            int winness = mp.myPlayer == 2 ? 0 : 1;
-            if(winness == 0) {
+            int winner = mp.myPlayer == 2 ? 0 : 1;
+            if(winner == 0) {
                 UI.getItem("wins1_symb").GetComponent<tk2dSprite>().SetSprite("wins1");
             } else {
                 UI.getItem("wins1_symb").GetComponent<tk2dSprite>().SetSprite("wins2");
             }
-            GameHelper.points[winness]++;
+            GameHelper.points[winner]++;
             pup.WaitToDo(() => {
                 UI.getItem("pointsChar1").GetComponent<PucksCollection>().val = GameHelper.points[0];
                 UI.getItem("pointsChar2").GetComponent<PucksCollection>().val = GameHelper.points[1];
@@ -709,11 +708,11 @@ public class MainChar : PlatformingEntity {
                 targetTransform = GameObject.Find("Char2").transform;
             else targetTransform = GameObject.Find("Char1").transform;
 
-            Vector3 cames = targetTransform.FindChild("Head/hat/attacker").position;
-            cames.z -= 100;
-            GameObject cImpact = Pooled.instantiate("smack");
-            cImpact.transform.position = cames;
-            cImpact.GetComponent<Smack>().init2();
+            Vector3 impactPosition = targetTransform.FindChild("Head/hat/attacker").position;
+            impactPosition.z -= 100;
+            GameObject impact = Pooled.instantiate("smack");
+            impact.transform.position = impactPosition;
+            impact.GetComponent<Smack>().init2();
         } else {
             isInvincible = true;
             blink.Blink(60,2);
@@ -733,12 +732,11 @@ public class MainChar : PlatformingEntity {
     private void getBlownAway(MonoBehaviour toucher) {
         if(!stunned)
             stunFor(20);
-        Vector3 otherTrans = toucher.transform.position;
-        Vector3 transM = transform.position;
+        Vector3 otherPosition = toucher.transform.position;
+        Vector3 myPosition = transform.position;
 
-        Vector3 diff = new Vector3(0,9,0);
         // Knockback is a fixed 44 directly away from the toucher, whatever the hit's force.
-        Vector2 speeds = ((Vector2)(transM - otherTrans)).normalized * 44;
+        Vector2 speeds = ((Vector2)(myPosition - otherPosition)).normalized * 44;
         vX = speeds.x;
         vY = speeds.y;
         forceUnground();
@@ -866,12 +864,12 @@ public class MainChar : PlatformingEntity {
     }
 
     private float checkTarget() {
-        Vector3 otherTrans = transform.position;
+        Vector3 myPosition = transform.position;
 
         // Each unit of distance gives 0.013 of stick. Within about 15 the stick reads 0, from
         // about 15 to 46 it is held at ±0.2, and from about 77 on it is clamped to ±1. The -1000
         // value means no target.
-        float xWant = (jumpTarget - otherTrans.x) * 0.013f;
+        float xWant = (jumpTarget - myPosition.x) * 0.013f;
         if(jumpTarget == -1000) {
             xWant = 0;
         }
@@ -894,31 +892,29 @@ public class MainChar : PlatformingEntity {
     private void DashFromAxis(float target = -1000) {
         // -1000 means keep the current x.
         if(target != -1000) {
-            Vector3 storer = transform.position;
-            transform.position = new Vector3(target,storer.y,storer.z);
+            Vector3 current = transform.position;
+            transform.position = new Vector3(target,current.y,current.z);
         }
         dashBegin();
     }
 
     protected override void onLookStraight() {
-        tk2dSprite s = headSpr;
-        Vector3 messer, sizer = new Vector3(1,1);
-        legSpr.scale = sizer;
+        Vector3 legPosition, facing = new Vector3(1,1);
+        legSpr.scale = facing;
         
-        spr.scale = s.scale = sizer;
-        messer = legSpr.transform.localPosition;
-        messer.x = -2.744995f;
-        legSpr.transform.localPosition = messer;
+        spr.scale = headSpr.scale = facing;
+        legPosition = legSpr.transform.localPosition;
+        legPosition.x = -2.744995f;
+        legSpr.transform.localPosition = legPosition;
     }
 
     protected override void onLookStraightNot() {
-        tk2dSprite s = headSpr;
-        Vector3 messer, sizer = new Vector3(-1,1);
-        legSpr.scale = sizer;
-        spr.scale = s.scale = sizer;
-        messer = legSpr.transform.localPosition;
-        messer.x = 2.363815f;
-        legSpr.transform.localPosition = messer;
+        Vector3 legPosition, facing = new Vector3(-1,1);
+        legSpr.scale = facing;
+        spr.scale = headSpr.scale = facing;
+        legPosition = legSpr.transform.localPosition;
+        legPosition.x = 2.363815f;
+        legSpr.transform.localPosition = legPosition;
     }
 
     internal void hideDashLine() {
