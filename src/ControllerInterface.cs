@@ -81,8 +81,6 @@ public class ControllerInterface : MonoBehaviour {
 		
 		lastStartBP = startBP;
 		
-		lastStartBP = startBP;
-		
 		lastConfirmBP = confirmBP;
 		
 		lastCancelBP = cancelBP;

@@ -135,8 +135,6 @@ public class FPI{
         }
 
 
-        Vector3 pos = page.transform.localPosition;
-
         // Start is offered only while at least two players have joined. removePlayer hides it
         // again below two.
         if( players.Count >= 2 ){
@@ -243,7 +241,7 @@ public class FPI{
             // whichPlayerPressed holds a pad number (1 to 4), compared against the joined player
             // numbers.
             if( players.Contains( MultiPlayerInterface.whichPlayerPressed ) && players.Count > 1){
-                AudioObject ao = AudioController.Play( "Percussion_Stinger");
+                AudioController.Play( "Percussion_Stinger");
 
 
                 PuppetMaster.WaitToDo( ()=>{

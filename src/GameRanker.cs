@@ -108,14 +108,14 @@ public class GameRanker : MonoBehaviour {
 		}
 		// Bar width is 4 + 288.5 * min(best, target) / target. For example, best 25 of 50 gives
 		// 148.25, capped at 292.5. targetScore must not be 0.
-		timeline.dimensions = new Vector2( 4 + 288.5f * (Mathf.Min((float)maximumPoints, (float)targetScore)/targetScore), timelineHeight );
+		timeline.dimensions = new Vector2( 4 + 288.5f * (Mathf.Min((float)maximumPoints, targetScore)/targetScore), timelineHeight );
         bestScore = maximumPoints;
 
 	}
 
 	public float getRankPercent( MainChar mainChar ){
 		// The leader gets 0. With two players the other gets 0.5.
-		return (float)(mainChars.Count - mainChar.currentRanking-1) / (float)mainChars.Count;
+		return (float)(mainChars.Count - mainChar.currentRanking-1) / mainChars.Count;
 	}
 
 	int compareChars( MainChar firstChar, MainChar nextChar ){

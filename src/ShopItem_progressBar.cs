@@ -21,7 +21,7 @@ public class ShopItem_progressBar : MonoBehaviour, IShopItem_component
 	protected virtual void instantUpdate()
     {
 		// Clips horizontally to level / prices.Length; e.g. level 2 of 5 prices shows 40%.
-		progressBar.clipTopRight = new Vector2((float)myMaster.level / (float)myMaster.prices.Length, 1f);
+		progressBar.clipTopRight = new Vector2((float)myMaster.level / myMaster.prices.Length, 1f);
 	}
 
 	protected virtual void onBought()
