@@ -33,7 +33,7 @@ public class BasicSimpleEntity : MonoBehaviour, ICollidable {
 		// Renderers switch only on a real change, and only for the object itself and its direct
 		// children.
 		set {
-			Transform letChild = null;
+			Transform child = null;
 			int i = transform.childCount;
 			if(value == true) {
 				if(_visible == false) {
@@ -41,9 +41,9 @@ public class BasicSimpleEntity : MonoBehaviour, ICollidable {
 						renderer.enabled = value;
 					}
 					while(i-->0) {
-						letChild = transform.GetChild(i);
-						if(letChild.renderer) {
-							letChild.renderer.enabled = value;
+						child = transform.GetChild(i);
+						if(child.renderer) {
+							child.renderer.enabled = value;
 						}
 					}
 				}
@@ -53,9 +53,9 @@ public class BasicSimpleEntity : MonoBehaviour, ICollidable {
 						renderer.enabled = value;
 					}
 					while(i-->0) {
-						letChild = transform.GetChild(i);
-						if(letChild.renderer) {
-							letChild.renderer.enabled = value;
+						child = transform.GetChild(i);
+						if(child.renderer) {
+							child.renderer.enabled = value;
 						}
 					}
 				}

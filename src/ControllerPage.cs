@@ -101,15 +101,15 @@ public class ControllerPage : MonoBehaviour {
 	/// </summary>
 	public void checkIfSelectedButtonIsAvailable() {
 		if(!selectedButton.available) {
-			Button dum = selectedButton;
+			Button previous = selectedButton;
 			if(navigation == InputType.Horizontal || navigation == InputType.None) {
 				selectedButton = selectNearest(InputType.Horizontal, defaultButton, 1);
-				if(dum == selectedButton) {
+				if(previous == selectedButton) {
 					selectedButton = selectNearest(InputType.Horizontal, defaultButton, -1);
 				}
 			} else {
 				selectedButton = selectNearest(InputType.Vertical, defaultButton, 1);
-				if(dum == selectedButton) {
+				if(previous == selectedButton) {
 					selectedButton = selectNearest(InputType.Vertical, defaultButton, -1);
 				}
 			}

@@ -42,8 +42,8 @@ public class GameHelper{
 
     public void onReady(){
         // Spawns one character per joined player, in join order.
-        foreach (int var in FPI.players) {
-            spawnPlayer(var);
+        foreach (int player in FPI.players) {
+            spawnPlayer(player);
         }
     }
     void onBeginGameplay(){

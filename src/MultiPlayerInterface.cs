@@ -76,18 +76,18 @@ public class MultiPlayerInterface : MonoBehaviour {
         if( myPlayer == 0 ){
             int iter = maxPlayers+1;
             float currentValue = 0;
-            int numAxiss = 0;
+            int numAxes = 0;
             while( --iter > 0 ){
                 float curAxis = OuyaInput.GetAxis( (OuyaAxis)System.Enum.Parse( typeof( OuyaAxis ), input ), (OuyaPlayer)System.Enum.Parse( typeof( OuyaPlayer ), "P0"+iter ) );
                 if( curAxis != 0 ){
-                	numAxiss ++ ;
+                	numAxes ++ ;
                 }
                 currentValue += curAxis;
             }
-            if( numAxiss == 0 ){
+            if( numAxes == 0 ){
             	return 0;
             }
-            return currentValue/numAxiss;
+            return currentValue/numAxes;
         }
         return OuyaInput.GetAxis( (OuyaAxis)System.Enum.Parse( typeof( OuyaAxis ), input ), (OuyaPlayer)System.Enum.Parse( typeof( OuyaPlayer ), "P0"+myPlayer ) );
     }

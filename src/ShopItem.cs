@@ -48,23 +48,22 @@ public class ShopItem : MonoBehaviour
 		titleT.text = title;
 		titleT.Commit();
 		
-		MonoBehaviour[] mb = GetComponentsInChildren<MonoBehaviour>();
+		MonoBehaviour[] behaviours = GetComponentsInChildren<MonoBehaviour>();
 		
 		// Hands this item to every child component that implements IShopItem_component, so they
 		// subscribe to caller before the first "instantUpdate".
-		IShopItem_component[] t = (from a in mb
+		IShopItem_component[] components = (from a in behaviours
 			where a.GetType().GetInterfaces().Any(k => k == typeof(IShopItem_component))
 			select (IShopItem_component) a).ToArray();
 		
-		foreach (IShopItem_component s in t)
+		foreach (IShopItem_component component in components)
         {
-			s.init(this);
+			component.init(this);
         }
 		
-		System.Type type = typeof(UpgradeStats);
 		// type must match a public field name of UpgradeStats, or field is null and the next line
 		// throws.
-		field = type.GetField(this.type);
+		field = typeof(UpgradeStats).GetField(type);
 		level = (int)field.GetValue(Master.stats.upgradeStats);
 		
 		// description needs an entry for every level up to prices.Length, max level included.

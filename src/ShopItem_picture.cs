@@ -14,9 +14,9 @@ public class ShopItem_picture : MonoBehaviour, IShopItem_component
 		
 		myMaster = item;
 		
-		var fliper = transform.FindChild("pic");
-		if (fliper != null)
-			pic = fliper.GetComponent<tk2dSprite>();
+		var picChild = transform.FindChild("pic");
+		if (picChild != null)
+			pic = picChild.GetComponent<tk2dSprite>();
 		else
 			pic = GetComponent<tk2dSprite>();
 	}

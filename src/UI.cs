@@ -303,11 +303,11 @@ public class UI : MonoBehaviour
     {
 		int minutes = Mathf.FloorToInt(time / 600);
 		int seconds = Mathf.FloorToInt((time % 600) / 10);
-		int milies  = Mathf.FloorToInt((time % 600) % 10);
+		int tenths  = Mathf.FloorToInt((time % 600) % 10);
 		
 		string minutesS = minutes.ToString();
 		string secondsS = seconds.ToString();
-		string miliesS  = milies .ToString();
+		string tenthsS  = tenths .ToString();
 		
 		if (minutes < 10)
 		{
@@ -320,7 +320,7 @@ public class UI : MonoBehaviour
 		
 		
 		// The trailing "0" pads tenths into a two-digit hundredths field.
-		return minutesS + ":" + secondsS + ":" + miliesS + "0";
+		return minutesS + ":" + secondsS + ":" + tenthsS + "0";
 	}
 	
 
