@@ -104,7 +104,7 @@ public class UI : MonoBehaviour
 	public static void enableAllButtons()
 	{ staticCaller.Call("enableAll"); } 
 	
-	public static void disableButtonButtonClass(string val)
+	public static void disableButtonClass(string val)
 	{ staticCaller.Call("disableButtonClass", val); }
 	public static void disableAllButtons()
 	{ staticCaller.Call("disableAll"); } 

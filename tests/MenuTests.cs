@@ -147,7 +147,7 @@ public class MenuTests2
 		Assert.False(Host.Shown("sc_pause"));
 
 		Button restart = UI.getItem("restart").GetComponent<Button>(), tab = UI.getItem("armoryTab").GetComponent<Button>();
-		UI.disableButtonButtonClass("menuButton");
+		UI.disableButtonClass("menuButton");
 		Assert.False(restart.available);
 		UI.enableButtonClass("menuButton");
 		Assert.True(restart.available);
