@@ -3,20 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using Holoville.HOTween.Core;
 using UnityEngine;
-
-namespace Holoville.HOTween.Core
-{
-	public abstract class ABSTweenComponent
-	{
-		protected bool killed;
-		public bool isComplete;
-
-		/// <summary>Stops the tween where it is, without completing it.</summary>
-		public void Kill() { killed = true; }
-	}
-}
 
 namespace Holoville.HOTween
 {
@@ -41,8 +28,9 @@ namespace Holoville.HOTween
 		public TweenParms OnUpdate(Action callback) { onUpdate = callback; return this; }
 	}
 
-	public class Tweener : ABSTweenComponent
+	public class Tweener
 	{
+		bool killed, isComplete;
 		object target;
 		float duration, elapsed;
 		TweenParms parms;
@@ -56,6 +44,9 @@ namespace Holoville.HOTween
 			this.duration = duration;
 			this.parms = parms;
 		}
+
+		/// <summary>Stops the tween where it is, without completing it.</summary>
+		public void Kill() { killed = true; }
 
 		public void ApplyCallback(CallbackType type, Action<TweenEvent> callback, params object[] parms)
 		{
